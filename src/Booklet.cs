@@ -18,11 +18,11 @@ namespace PDFBooklet
             XRect leftrect;
 
             XPdfForm form = XPdfForm.FromFile(filename);
-            double swidth = (double)form.PixelWidth;
-            double sheight = (double)form.PixelHeight;
-            int pcount =(int)form.PageCount;
+            double swidth = form.PixelWidth;
+            double sheight = form.PixelHeight;
+            int pcount =form.PageCount;
             // add dummy pages to the booklet
-            int blocks = (int)(pcount / 4);
+            int blocks = pcount / 4;
             if (blocks * 4 < pcount)
                 blocks++;
             // Rounds up to a multiple of four. For 5 pages, blocks is 2, totalpages 8 and
